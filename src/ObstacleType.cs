@@ -1,0 +1,8 @@
+/// <summary>
+/// Obstacle kinds placed along the track.
+/// </summary>
+public enum ObstacleType {
+  kTileWide,
+  kSplineWide,
+  kSide
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Possession states, listed in order of progression.
+/// </summary>
+public enum PossessionStatus
+{
+  kNotPossessable,
+  kPossessable,
+  kPossessableReady,
+  kPossessed
+}
