@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum ObstacleType { kTileWide, kSplineWide, kSide };
-
 // customizable
 [CreateAssetMenu]
 public class GeneratableObstacle : Generatable {
