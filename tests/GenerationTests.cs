@@ -8,7 +8,7 @@ public class GenerationTests
     private static GeneratableTile Tile(float weight)
     {
         GeneratableTile tile = ScriptableObject.CreateInstance<GeneratableTile>();
-        typeof(Generatable).GetField("weight", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tile, weight);
+        Scenes.Set(tile, "weight", weight);
         return tile;
     }
 
