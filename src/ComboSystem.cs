@@ -130,8 +130,8 @@ public class ComboSystem : MonoBehaviour {
         currentNode = root;
         totalTime = -1;
 
-        // Starts as true so no miss is charged before the first beat's window comes round.
-        startComboAttemptMade = true;
+        // No miss is charged before a beat's window, so the first beat is open like every other.
+        startComboAttemptMade = false;
         inACombo = false;
 
         scoreHealth = GetComponent<ScoreHealthSystem>();

@@ -184,11 +184,11 @@ public class ScoreHealthSystem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Combo bonuses are added as they are, without the multiplier, and are not copied to
-	/// GameManager.scoreState.
+	/// Combo bonuses are added as they are, without the multiplier.
 	/// </summary>
 	public void addComboPoints(int points) {
 		genScore += points;
+		GameManager.scoreState.genScore = genScore;
 		updateGenScoreText ();
 	}
 

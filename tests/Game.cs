@@ -16,14 +16,14 @@ public static class Game
         Wav.WriteClicks(Song, 16f, new[] { 3f, 4f, 5f, 6f, 6.5f, 7f, 8f, 9f, 10f, 11f, 12f, 14f, 15f });
     }
 
-    public static string Play(string script, int scene = 0)
+    public static string Play(string script, int scene = 0, float seconds = 600f)
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
         try
         {
-            Program.Run(string.Format(script, Song).Split('\n'), scene);
+            Program.Run(string.Format(script, Song).Split('\n'), scene, seconds);
         }
         finally
         {

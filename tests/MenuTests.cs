@@ -91,9 +91,12 @@ public class MenuTests
     [Fact]
     public void TheSliderSetsTheVolume()
     {
+        Game.Play("0.05 slide Volume 50\n" + Game.ToLevel, 0, 1f);
+        Assert.Equal(0.5f, GameManager.audioState.volume);
+        Assert.Equal(0.5f, Game.Find<AudioSource>("Audio").volume);
+
         Game.Play("0.1 slide Volume 50\n0.2 click Quit");
         Assert.Equal(0.5f, Game.Find<AudioSource>("MenuMusic").volume);
-        Assert.Equal(0.5f, GameManager.audioState.volume);
         Assert.Equal("50", Game.Find<Text>("VolumeLabel").text);
     }
 
@@ -105,7 +108,8 @@ public class MenuTests
         MovieTexture movie = (MovieTexture)Game.Find<RawImage>("Background").mainTexture;
         Assert.True(movie.loop && movie.isPlaying);
 
-        Game.Play(Game.ToLevel + "0.6 click Quit");
+        Game.Play(Game.ToLevel, 0, 1f);
         Assert.False(Game.Exists("Menu"));
+        Assert.True(Game.Exists("Level"));
     }
 }

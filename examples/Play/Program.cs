@@ -30,9 +30,10 @@ public static class Program
     }
 
     /// <summary>
-    /// A line whose time is lower than the line before waits for the next scene to load.
+    /// A line whose time is lower than the line before waits for the next scene to load. Runs
+    /// until Quit or the given seconds of game time.
     /// </summary>
-    public static void Run(IEnumerable<string> script, int sceneIndex)
+    public static void Run(IEnumerable<string> script, int sceneIndex, float seconds = maxSeconds)
     {
         Queue<string[]> lines = new Queue<string[]>(script
             .Select(line => line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries))
@@ -42,17 +43,17 @@ public static class Program
         Engine.Start(sceneIndex);
         float lastSeconds = 0;
         bool waitForLoad = false;
-        while (!Engine.quitRequested && Time.time < maxSeconds)
+        while (!Engine.quitRequested && Time.time < seconds)
         {
             while (lines.Count > 0)
             {
-                float seconds = float.Parse(lines.Peek()[0], CultureInfo.InvariantCulture);
-                waitForLoad |= seconds < lastSeconds;
-                if (waitForLoad || Time.timeSinceLevelLoad + 1e-4f < seconds)
+                float lineSeconds = float.Parse(lines.Peek()[0], CultureInfo.InvariantCulture);
+                waitForLoad |= lineSeconds < lastSeconds;
+                if (waitForLoad || Time.timeSinceLevelLoad + 1e-4f < lineSeconds)
                 {
                     break;
                 }
-                lastSeconds = seconds;
+                lastSeconds = lineSeconds;
                 Execute(lines.Dequeue());
             }
             float before = Time.timeSinceLevelLoad;

@@ -365,6 +365,34 @@ namespace UnityEngine
             return original is GameObject ? (T)(Object)copy : (T)copies[original];
         }
 
+        // A script's serialized strings, arrays, lists and serializable classes are never null, as in the engine.
+        internal static void FillSerializedFields(object target)
+        {
+            for (Type type = target.GetType(); type.Assembly != typeof(Engine).Assembly; type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type fieldType = field.FieldType;
+                    if (field.GetValue(target) != null || field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false) || !(field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
+                    {
+                        continue;
+                    }
+                    if (fieldType == typeof(string))
+                    {
+                        field.SetValue(target, "");
+                    }
+                    else if (fieldType.IsArray)
+                    {
+                        field.SetValue(target, Array.CreateInstance(fieldType.GetElementType(), 0));
+                    }
+                    else if ((fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>)) || (fieldType.IsDefined(typeof(SerializableAttribute), false) && fieldType.GetConstructor(Type.EmptyTypes) != null && !typeof(Object).IsAssignableFrom(fieldType)))
+                    {
+                        field.SetValue(target, Activator.CreateInstance(fieldType));
+                    }
+                }
+            }
+        }
+
         private static GameObject CopyHierarchy(GameObject source, Dictionary<object, object> copies)
         {
             GameObject copy = new GameObject(source.name);

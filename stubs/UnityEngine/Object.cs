@@ -138,6 +138,7 @@ namespace UnityEngine
         {
             Component component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
+            Engine.FillSerializedFields(component);
             components.Add(component);
             Engine.Added(component);
             return component;

@@ -8,6 +8,16 @@ namespace UnityEngine
     {
         [NonSerialized] private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
+        public Material()
+        {
+        }
+
+        public Material(Material source)
+        {
+            name = source.name;
+            colors = new Dictionary<string, Color>(source.colors);
+        }
+
         public void SetColor(string propertyName, Color color)
         {
             colors[propertyName] = color;
@@ -21,7 +31,27 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material material;
+        public Material sharedMaterial;
+        [NonSerialized] private bool ownMaterial;
+
+        // The first read makes this renderer its own copy of the shared material, as in the engine.
+        public Material material
+        {
+            get
+            {
+                if (!ownMaterial && sharedMaterial != null)
+                {
+                    sharedMaterial = new Material(sharedMaterial);
+                }
+                ownMaterial = true;
+                return sharedMaterial;
+            }
+            set
+            {
+                sharedMaterial = value;
+                ownMaterial = true;
+            }
+        }
     }
 
     public class LineRenderer : Renderer
