@@ -89,11 +89,9 @@ public class BeatDetection : MonoBehaviour
         // store the subband results
         float[] Subband = new float[kSubbands];
         int i;
-        // Subband is freshly allocated, so every f is 0 and i is always 0 here; the loop body
-        // therefore only ever works on Ei[0] and beats[0].
-        foreach (float f in Subband)
+        // Every subband, 0 to kSubbands - 1, is analysed in turn.
+        for (i = 0; i < Subband.Length; ++i)
         {
-          i = (int)f;
 
           // lo and hi are just indices of the FFT array
           float lo = 0;

@@ -28,12 +28,11 @@ public class StaticCurve : MonoBehaviour {
 
 	public void UpdateLineRenderer (LineRenderer lineRenderer) {
 		if (lineRenderer != null) {
-            // Samples t from 0 to (lineSteps - 1) / lineSteps; with 10 steps the last point is at
-            // t = 0.9.
-            Vector3[] positions = new Vector3[lineSteps];
+            // lineSteps + 1 samples include both ends, t = 0 to 1.
+            Vector3[] positions = new Vector3[lineSteps + 1];
             float delta = 1f / lineSteps;
             float t = 0;
-            for (int i = 0; i < lineSteps; i++, t += delta) {
+            for (int i = 0; i <= lineSteps; i++, t += delta) {
                 positions[i] = GetPointNoMovement(t);
             }
             lineRenderer.useWorldSpace = true;
@@ -85,8 +84,8 @@ public class StaticCurve : MonoBehaviour {
 
     private Vector3 GetVelocityNoMovement (float t) {
         switch (worldPoints.Length) {
-            case 3: return Bezier.GetFirstDerivative (localPoints, t);
-            case 4: return Bezier.GetCubicFirstDerivative (localPoints, t);
+            case 3: return Bezier.GetFirstDerivative (worldPoints, t);
+            case 4: return Bezier.GetCubicFirstDerivative (worldPoints, t);
             default: return Vector3.zero;
         }
     }
