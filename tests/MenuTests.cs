@@ -77,7 +77,7 @@ public class MenuTests
     [Fact]
     public void ChoosingADifficultySetsTheBeatsDimsTheOthersAndEnablesPlay()
     {
-        Game.Play(string.Format(Game.ToLevel, "{0}").Replace("0.3 click Medium\n0.4 click Play\n", "0.3 click Play\n0.4 click Easy\n0.5 click Quit"));
+        Game.Play(Game.ToLevel.Replace("0.3 click Medium\n0.4 click Play\n", "0.3 click Play\n0.4 click Easy\n0.5 click Quit"));
         Assert.Same(Scenes.Easy, GameManager.difficultyState.diff);
         Assert.Same(GameManager.audioState.audioData.easyBeats, GameManager.audioState.audioData.beats);
         Assert.NotEqual(GameManager.audioState.audioData.mediumBeats.Count, GameManager.audioState.audioData.beats.Count);
