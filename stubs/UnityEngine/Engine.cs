@@ -126,7 +126,13 @@ namespace UnityEngine
             suspended++;
             build();
             suspended--;
-            foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
+            WakeAll(components.OfType<MonoBehaviour>().ToArray());
+        }
+
+        // Awake and OnEnable for those not yet woken whose object is active in the hierarchy.
+        private static void WakeAll(MonoBehaviour[] behaviours)
+        {
+            foreach (MonoBehaviour behaviour in behaviours)
             {
                 if (!behaviour.awoken && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
                 {
@@ -352,15 +358,9 @@ namespace UnityEngine
                 copy.transform.SetParent(parent, false);
             }
             suspended--;
-            if (suspended == 0 && copy.activeInHierarchy)
+            if (suspended == 0)
             {
-                foreach (MonoBehaviour behaviour in copy.GetComponentsInChildren<MonoBehaviour>())
-                {
-                    if (!behaviour.awoken)
-                    {
-                        Wake(behaviour);
-                    }
-                }
+                WakeAll(copy.GetComponentsInChildren<MonoBehaviour>());
             }
             return original is GameObject ? (T)(Object)copy : (T)copies[original];
         }
