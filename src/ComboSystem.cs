@@ -108,7 +108,9 @@ public class ComboSystem : MonoBehaviour {
         TreeNode child4 = new TreeNode("Combo4", .25f, false);
         TreeNode child31 = new TreeNode("Combo2", 0, true, pointsCombo3);
         // Child times count down to 0 at the end: a 1.25 start with a 0.75 follow-up places the
-        // second beat 0.5 after the first.
+        // second beat 0.5 after the first. Each step hangs under the one before it, so Combo3,
+        // Combo4 (+0.5), Combo2 (+0.75) and Combo4, Combo1 (+0.5), Combo3 (+0.75), Combo2 (+1.25)
+        // are chains.
         TreeNode child41 = new TreeNode("Combo4", 1.25f, false);
         TreeNode child411 = new TreeNode("Combo1", .75f, false);
         TreeNode child412 = new TreeNode("Combo3", .5f, false);
@@ -122,10 +124,10 @@ public class ComboSystem : MonoBehaviour {
 
         child2.addChild(child21);
         child3.addChild(child4);
-        child3.addChild(child31);
+        child4.addChild(child31);
         child41.addChild(child411);
-        child41.addChild(child412);
-        child41.addChild(child413);
+        child411.addChild(child412);
+        child412.addChild(child413);
 
         currentNode = root;
         totalTime = -1;

@@ -118,10 +118,11 @@ public class LevelTests
     [Fact]
     public void ComboTreeStepsPayTheirBonusOrFail()
     {
-        string output = Level("3 press Combo1\n5 press Combo2\n5.5 press Combo1\n6 press Combo4\n9 press Combo2\n9.35 press Combo1\n", 9.8f);
-        Assert.Equal(new[] { "Great", "Great", "Great", "BadCombo", "Miss", "Miss", "Great", "Bad" }, Judged(output));
+        string output = Level("3 press Combo1\n5 press Combo2\n5.5 press Combo1\n6 press Combo4\n9 press Combo2\n9.35 press Combo1\n"
+            + "10 press Combo3\n10.5 press Combo4\n10.75 press Combo2\n11 press Combo4\n11.5 press Combo1\n11.75 press Combo3\n12.25 press Combo2\n", 12.4f);
+        Assert.Equal(new[] { "Great", "Great", "Great", "BadCombo", "Miss", "Miss", "Great", "Bad", "Great", "Great", "Great", "Great", "Great", "Great", "Great" }, Judged(output));
         Assert.Contains("Combo picked too long: 1.25", output);
-        Assert.Equal(550, GameManager.scoreState.genScore);
+        Assert.Equal(1700, GameManager.scoreState.genScore);
         Assert.Equal(0.5f, Game.Find<Image>("Health").fillAmount);
     }
 
