@@ -22,6 +22,9 @@ public class BeatDetection : MonoBehaviour
   // Energy values history
   Queue<float>[] Ei = new Queue<float>[kSubbands];
 
+  // Beat times in seconds found by Start, one list per subband
+  public List<float>[] beats;
+
   // Use this for initialization
   void Start()
   {
@@ -52,7 +55,7 @@ public class BeatDetection : MonoBehaviour
     source.clip.GetData(samples, 0);
     kSongSize = samples.Length;
 
-    List<float>[] beats = new List<float>[kSubbands];
+    beats = new List<float>[kSubbands];
     for (int i = 0; i < beats.Length; ++i)
     {
       beats[i] = new List<float>();
@@ -74,13 +77,12 @@ public class BeatDetection : MonoBehaviour
 
     Debug.Log("Sum of Wi: " + sum);
 
-    // Blocks are 2048 floats. With interleaved stereo that is 1024 frames, so offset/2 is a frame
-    // index and time is in seconds.
+    // Blocks are 2048 floats. With interleaved stereo that is 1024 frames, so offset divided by the
+    // channel count is a frame index and time is in seconds.
     for (ulong offset = 0; offset < (ulong)samples.Length; offset += 2048)
     {
-      // For example, offset 88200 at 44100 Hz gives 44100/2/44100 = 1 second. The /2 assumes two
-      // channels.
-      float time = (float)(offset / 2) / source.clip.frequency;
+      // For example, offset 88200 of a stereo clip at 44100 Hz gives 88200/2/44100 = 1 second.
+      float time = (float)(offset / (ulong)source.clip.channels) / source.clip.frequency;
       if (offset < kSongSize)
       {
         // ahead of the beat prediction
@@ -255,7 +257,7 @@ public class BeatDetection : MonoBehaviour
     // 1024.
     for (ulong k = offset; k < n + offset; k += 2)
     {
-      vals[counter] = Mathf.Pow(samples[k] + samples[k + 1], 2);
+      vals[counter] = Mathf.Pow(samples[k], 2) + Mathf.Pow(samples[k + 1], 2);
       ++counter;
     }
 

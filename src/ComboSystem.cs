@@ -415,10 +415,10 @@ public class ComboSystem : MonoBehaviour {
                     }
                 }
             }
-            // Passing the good window with no attempt is a miss, charged only once because the
+            // Passing the bad window with no attempt is a miss, charged only once because the
             // flag is then set.
-            bool pastGoodBeatRange = (songPosition - beats[beatIndex].time > goodRange) ? true : false;
-            if (pastGoodBeatRange && !pressedButton && !startComboAttemptMade)
+            bool pastBadBeatRange = (songPosition - beats[beatIndex].time > badRange) ? true : false;
+            if (pastBadBeatRange && !pressedButton && !startComboAttemptMade)
             {
                 Debug.Log("PAST BEAT RANGE " + beats[beatIndex].time + " player did not hit a button to start a combo: " + songPosition);
                 FinishBeat(beats[beatIndex].beatController, ScoreHealthSystem.ScoreType.Miss);

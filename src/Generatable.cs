@@ -23,7 +23,7 @@ public abstract class Generatable : ScriptableObject {
     // retrieve an obstacle based on weights from scan
     public static Generatable GetGeneratable(Generatable[] generatables) {
         // Needs a scanned, non-empty array; the float Random.Range can return the total itself,
-        // which matches no interval and gives null.
+        // which falls to the last entry.
         float index = Random.Range(0, generatables[generatables.Length - 1].weight);
 
         // last weight is total weight
@@ -32,6 +32,6 @@ public abstract class Generatable : ScriptableObject {
                 return generatables[i];
             }
         }
-        return null;
+        return generatables[generatables.Length - 1];
     }
 }

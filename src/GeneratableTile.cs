@@ -57,7 +57,7 @@ public class GeneratableTile : Generatable
         spawnedTileObject.transform.Translate(offset);
 
         // Rotate based on the spawnedTile's rotation
-        rotation = Quaternion.Inverse(spawnedTile.transform.rotation) * rotation;
+        rotation = rotation * Quaternion.Inverse(spawnedTile.transform.rotation);
         rotation.ToAngleAxis(out float angle, out Vector3 axis);
         // Pivots around the child, which already sits at the target position, so the move above is
         // kept.

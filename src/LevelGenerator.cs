@@ -63,10 +63,14 @@ public class LevelGenerator : MonoBehaviour
     }
 
     /// <summary>
-    /// Undoes the Scan calls from Awake.
+    /// Undoes the Scan calls from Awake, which scans nothing when a pool is empty.
     /// </summary>
     private void OnDestroy()
     {
+        if (generatableTiles.Length == 0 || generatableObstacles.Length == 0)
+        {
+            return;
+        }
         Generatable.InverseScan(generatableTiles);
         Generatable.InverseScan(generatableObstacles);
     }

@@ -46,6 +46,20 @@ public class LevelTests
         Assert.Single(All("MovingObstacle(Clone)"));
         Assert.Single(All("FlashingObstacle(Clone)"));
         Assert.Single(All("TogglingObstacle(Clone)"));
+
+        // A prefab whose Tile child is tipped over still lines up with a connection turned to the right.
+        GameObject prefab = new GameObject("TippedTilePrefab");
+        GameObject tileObject = new GameObject("Tile");
+        tileObject.transform.SetParent(prefab.transform, false);
+        tileObject.transform.rotation = Quaternion.AngleAxis(90, Vector3.right);
+        tileObject.AddComponent<Tile>();
+        GeneratableTile generatableTile = ScriptableObject.CreateInstance<GeneratableTile>();
+        generatableTile.tilePrefab = prefab;
+        Quaternion connection = Quaternion.AngleAxis(90, Vector3.up);
+        Transform spawned = generatableTile.SpawnTile(new Vector3(0, 0, 10), connection).transform;
+        Assert.True(Vector3.Distance(new Vector3(0, 0, 10), spawned.position) < 1e-3f);
+        Assert.True(Vector3.Distance(connection * Vector3.forward, spawned.forward) < 1e-3f);
+        Assert.True(Vector3.Distance(connection * Vector3.up, spawned.rotation * Vector3.up) < 1e-3f);
     }
 
     [Fact]

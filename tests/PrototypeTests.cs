@@ -1,5 +1,7 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using NAudio.Wave;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -102,6 +104,22 @@ public class PrototypeTests
         string[] beats = Regex.Matches(output, "There was a beat! ([0-9.]+)").Select(m => m.Groups[1].Value).ToArray();
         Assert.True(beats.Count(time => time.StartsWith("2.99")) > 10);
         Assert.Contains(beats, time => time.StartsWith("14.99") || time.StartsWith("15.0"));
+
+        // A mono click that swings up then down, starting block 43: frame 88064, 1.997 s.
+        string path = Path.Combine(Path.GetTempPath(), "mono-" + System.Guid.NewGuid() + ".wav");
+        using (WaveFileWriter writer = new WaveFileWriter(path, new WaveFormat(44100, 16, 1)))
+        {
+            float[] samples = new float[3 * 44100];
+            samples[88064] = 0.9f;
+            samples[88065] = -0.9f;
+            writer.WriteSamples(samples, 0, samples.Length);
+        }
+        GameObject mono = new GameObject("Mono");
+        mono.AddComponent<AudioSource>().clip = new WWW("file:///" + path).GetAudioClip(false, false);
+        BeatDetection detection = mono.AddComponent<BeatDetection>();
+        Engine.RunFrame();
+        File.Delete(path);
+        Assert.True(detection.beats.Count(subband => subband.Count == 1 && System.Math.Abs(subband[0] - 1.997f) < 0.001f) > 40);
     }
 
     [Fact]
