@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using NAudio.Wave;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -107,18 +106,15 @@ public class PrototypeTests
 
         // A mono click that swings up then down, starting block 43: frame 88064, 1.997 s.
         string path = Path.Combine(Path.GetTempPath(), "mono-" + System.Guid.NewGuid() + ".wav");
-        using (WaveFileWriter writer = new WaveFileWriter(path, new WaveFormat(44100, 16, 1)))
-        {
-            float[] samples = new float[3 * 44100];
-            samples[88064] = 0.9f;
-            samples[88065] = -0.9f;
-            writer.WriteSamples(samples, 0, samples.Length);
-        }
+        float[] samples = new float[3 * 44100];
+        samples[88064] = 0.9f;
+        samples[88065] = -0.9f;
+        Wav.Write(path, 1, samples);
         GameObject mono = new GameObject("Mono");
         mono.AddComponent<AudioSource>().clip = new WWW("file:///" + path).GetAudioClip(false, false);
+        File.Delete(path);
         BeatDetection detection = mono.AddComponent<BeatDetection>();
         Engine.RunFrame();
-        File.Delete(path);
         Assert.True(detection.beats.Count(subband => subband.Count == 1 && System.Math.Abs(subband[0] - 1.997f) < 0.001f) > 40);
     }
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using NAudio.Wave;
 
-// Writes a stereo 44.1 kHz 16-bit click track: a 20 ms 1 kHz burst at each given second.
+// Writes 44.1 kHz 16-bit wav files, such as a stereo click track: a 20 ms 1 kHz burst at each given second.
 public static class Wav
 {
     public static void WriteClicks(string path, float seconds, IEnumerable<float> clicks)
@@ -17,7 +17,13 @@ public static class Wav
                 samples[(start + i) * 2 + 1] = value;
             }
         }
-        using (WaveFileWriter writer = new WaveFileWriter(path, new WaveFormat(44100, 16, 2)))
+        Write(path, 2, samples);
+    }
+
+    // Writes interleaved samples as a 44.1 kHz 16-bit file with that many channels.
+    public static void Write(string path, int channels, float[] samples)
+    {
+        using (WaveFileWriter writer = new WaveFileWriter(path, new WaveFormat(44100, 16, channels)))
         {
             writer.WriteSamples(samples, 0, samples.Length);
         }
