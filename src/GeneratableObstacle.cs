@@ -10,32 +10,32 @@ public class GeneratableObstacle : Generatable {
 
     // returns object it creates
 	public GameObject SpawnObstacle(Tile tile, float pointOnCurve) {
-        Curve page;
+        Curve curve;
         Quaternion rotOffset = Quaternion.identity;
         // generate on correct spot
         switch (type) {
             case ObstacleType.kSplineWide:
-                page = tile.GetRandomCurve();
+                curve = tile.GetRandomCurve();
                 break;
             case ObstacleType.kSide:
                 // Random.Range with ints excludes the maximum, so this is an even left or right
                 // choice.
                 bool isLeft = (Random.Range(0,2) == 0);
-                page = tile.GetSideCurve(isLeft);
+                curve = tile.GetSideCurve(isLeft);
                 if (isLeft) {
                     rotOffset = Quaternion.AngleAxis(180f, Vector3.up);
                 }
                 break;
             case ObstacleType.kTileWide:
             default:
-                page = tile.GetMiddleCurve();
+                curve = tile.GetMiddleCurve();
                 break;
         }
 
         // set it up in game
         GameObject newObstacle = Instantiate(obstaclePrefab, tile.transform, false);
-        newObstacle.transform.position = page.GetPoint(pointOnCurve);
-        newObstacle.transform.forward = page.GetVelocity(pointOnCurve);
+        newObstacle.transform.position = curve.GetPoint(pointOnCurve);
+        newObstacle.transform.forward = curve.GetVelocity(pointOnCurve);
         // Multiplying on the right turns about the object's own up axis, so left-side obstacles
         // face the other way.
         newObstacle.transform.rotation *= rotOffset;

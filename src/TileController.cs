@@ -71,18 +71,18 @@ public class TileController : MonoBehaviour
     {
         int curTile = this.curTile;
 
-        float curveIndex = point - curTile;
-        while (curveIndex > 1.0f)
+        float pointOnCurve = point - curTile;
+        while (pointOnCurve > 1.0f)
         {
-            curveIndex--;
+            pointOnCurve--;
             curTile++;
         }
 
         Tile newTile = tiles[curTile];
         GameObject instantiatedObject = Instantiate(prefab, newTile.transform, false);
         Curve curve = newTile.GetMiddleCurve();
-        instantiatedObject.transform.position = curve.GetPoint(curveIndex);
-        instantiatedObject.transform.forward = curve.GetVelocity(curveIndex);
+        instantiatedObject.transform.position = curve.GetPoint(pointOnCurve);
+        instantiatedObject.transform.forward = curve.GetVelocity(pointOnCurve);
         return instantiatedObject;
     }
 }
