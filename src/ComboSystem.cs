@@ -40,16 +40,16 @@ public class ComboSystem : MonoBehaviour {
         private bool isLeaf;
         private int points;
 
-        public TreeNode (string k, float t, bool i, int p = 0) {
-            key = k;
-            time = t;
-            isLeaf = i;
-            points = p;
+        public TreeNode (string newKey, float newTime, bool newIsLeaf, int newPoints = 0) {
+            key = newKey;
+            time = newTime;
+            isLeaf = newIsLeaf;
+            points = newPoints;
             children = new List<TreeNode>();
         }
 
-        public void addChild (TreeNode c) {
-            children.Add(c);
+        public void addChild (TreeNode child) {
+            children.Add(child);
         }
 
         public string getKey () {
@@ -221,7 +221,7 @@ public class ComboSystem : MonoBehaviour {
         foreach (TreeNode n in childrenNodes)
         {
             float extraTime = node.getTime() - n.getTime();
-            GameObject o = tileController.SpawnObject(beats[beatIndex].time + extraTime, invalidComboBeatPrefab);
+            tileController.SpawnObject(beats[beatIndex].time + extraTime, invalidComboBeatPrefab);
         }
     }
     public void CheckForCombo(float songPosition)
@@ -232,8 +232,8 @@ public class ComboSystem : MonoBehaviour {
         {
             // True when the bad windows of this beat and the next overlap, so the midpoint between
             // them decides which beat is current.
-            bool inBadBeatRange = ((beats[beatIndex].time + badRange) > (beats[beatIndex + 1].time - badRange));
-            if (inBadBeatRange)
+            bool badRangesOverlap = ((beats[beatIndex].time + badRange) > (beats[beatIndex + 1].time - badRange));
+            if (badRangesOverlap)
             {
                 bool pastOverlapLine = (songPosition > (beats[beatIndex].time + (beats[beatIndex + 1].time - beats[beatIndex].time) / 2));
                 if (pastOverlapLine)
@@ -279,8 +279,8 @@ public class ComboSystem : MonoBehaviour {
             }
 
             // The windows are open intervals: a press exactly goodRange away is outside.
-            bool inGoodBeatRange = (songPosition - beats[beatIndex].time > -1 * goodRange) && (songPosition - beats[beatIndex].time < goodRange) ? true : false;
-            bool inBadBeatY = (songPosition - beats[beatIndex].time > -1 * badRange) && (songPosition - beats[beatIndex].time < badRange) ? true : false;
+            bool inGoodBeatRange = (songPosition - beats[beatIndex].time > -1 * goodRange) && (songPosition - beats[beatIndex].time < goodRange);
+            bool inBadBeatRange = (songPosition - beats[beatIndex].time > -1 * badRange) && (songPosition - beats[beatIndex].time < badRange);
 
             bool pressedButton = Input.GetButtonDown("Combo1") ||
                               Input.GetButtonDown("Combo2") ||
@@ -317,7 +317,7 @@ public class ComboSystem : MonoBehaviour {
 
                         // The great window is inside the good window, so a start is judged either
                         // great or good.
-                        bool inGreatBeatRange = ((songPosition - beats[beatIndex].time > -1 * greatRange) && (songPosition - beats[beatIndex].time < greatRange)) ? true : false;
+                        bool inGreatBeatRange = (songPosition - beats[beatIndex].time > -1 * greatRange) && (songPosition - beats[beatIndex].time < greatRange);
                         if (inGreatBeatRange)
                         {
                             FinishBeat(beats[beatIndex].beatController, ScoreHealthSystem.ScoreType.Great);
@@ -353,11 +353,11 @@ public class ComboSystem : MonoBehaviour {
                             // Time from the combo's first beat to this step, taken from the
                             // remaining times: total 1.25 minus step 0.75 gives 0.5.
                             float diff = totalTime - item.getTime();
-                            bool inGoodBeatY = (beats[comboBeatIndex].time + diff - songPosition > -1 * goodRange) && (beats[comboBeatIndex].time + diff - songPosition < goodRange) ? true : false;
-                            if (inGoodBeatY)
+                            bool inGoodStepRange = (beats[comboBeatIndex].time + diff - songPosition > -1 * goodRange) && (beats[comboBeatIndex].time + diff - songPosition < goodRange);
+                            if (inGoodStepRange)
                             {
-                                bool inGreatBeatY = ((beats[comboBeatIndex].time + diff - songPosition > -1 * greatRange) && (beats[comboBeatIndex].time + diff - songPosition < greatRange)) ? true : false;
-                                if (inGreatBeatY)
+                                bool inGreatStepRange = (beats[comboBeatIndex].time + diff - songPosition > -1 * greatRange) && (beats[comboBeatIndex].time + diff - songPosition < greatRange);
+                                if (inGreatStepRange)
                                 {
                                     // Follow-up markers are read from beats[beatIndex], which
                                     // still has to be the beat that started the combo.
@@ -391,7 +391,7 @@ public class ComboSystem : MonoBehaviour {
                 else
                 {
                     //not in a combo and not too late
-                    if (inBadBeatY && !startComboAttemptMade)
+                    if (inBadBeatRange && !startComboAttemptMade)
                     {
                         Debug.Log("player hit a button to start a combo but not on start of beat and in the bad beat range: " + songPosition);
                         FinishBeat(beats[beatIndex].beatController, ScoreHealthSystem.ScoreType.Bad);
@@ -417,7 +417,7 @@ public class ComboSystem : MonoBehaviour {
             }
             // Passing the bad window with no attempt is a miss, charged only once because the
             // flag is then set.
-            bool pastBadBeatRange = (songPosition - beats[beatIndex].time > badRange) ? true : false;
+            bool pastBadBeatRange = songPosition - beats[beatIndex].time > badRange;
             if (pastBadBeatRange && !pressedButton && !startComboAttemptMade)
             {
                 Debug.Log("PAST BEAT RANGE " + beats[beatIndex].time + " player did not hit a button to start a combo: " + songPosition);
