@@ -219,8 +219,7 @@ public class BeatDetection : MonoBehaviour
         {
           lg = (nu1 << 1);
 
-          float loc;
-          loc = 6.2831855f / (float)nu1; // 2Pi / (N / 2)
+          float loc = 6.2831855f / nu1; // 2Pi / (N / 2)
           // Sine/cosine recurrence: cs = cos(loc)-1 and ss = sin(loc), so c and sn advance one
           // twiddle step each pass without calling trig per step.
           s = Mathf.Sin(0.5f * loc);
@@ -251,7 +250,7 @@ public class BeatDetection : MonoBehaviour
     }
 
 
-    float[] vals = new float[(ulong)1024];
+    float[] vals = new float[1024];
     int counter = 0;
     // Gives 1024 magnitudes, one per interleaved pair, which is why vals has a fixed length of
     // 1024.

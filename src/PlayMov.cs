@@ -7,8 +7,7 @@ public class PlayMov : MonoBehaviour
     void Start()
     {
         // The RawImage texture must be a MovieTexture, or the cast throws.
-        RawImage image;
-        image = GetComponent<RawImage>();
+        RawImage image = GetComponent<RawImage>();
         MovieTexture movie = (MovieTexture)image.mainTexture;
         movie.loop = true;
         movie.Play();
