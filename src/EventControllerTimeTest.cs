@@ -12,7 +12,7 @@ public class EventControllerTimeTest : MonoBehaviour
     [SerializeField]
     private UnityEvent eventHandlerUpdate;
 
-    private int i, j;
+    private int updateEventIndex, coroutineEventIndex;
 
     void Awake() {
         StartCoroutine(EventTimer());
@@ -22,35 +22,35 @@ public class EventControllerTimeTest : MonoBehaviour
     /// Waits relative to Time.time; times already passed fire at once in the same frame.
     /// </summary>
     IEnumerator EventTimer() {
-        while (j < events.Count) {
-            float timeToWait = events[j] - Time.time;
+        while (coroutineEventIndex < events.Count) {
+            float timeToWait = events[coroutineEventIndex] - Time.time;
             if (timeToWait > 0) {
                 yield return new WaitForSeconds(timeToWait);
             }
             eventHandlerCoroutine.Invoke();
-            j++;
+            coroutineEventIndex++;
         }
     }
 
     void Update() {
         // Fires every due time this frame and stops at the first future one, so times must be
         // ascending.
-        while (i < events.Count) {
-            if (Time.time < events[i]) {
+        while (updateEventIndex < events.Count) {
+            if (Time.time < events[updateEventIndex]) {
                 return;
             }
             eventHandlerUpdate.Invoke();
-            i++;
+            updateEventIndex++;
         }
     }
 
     public void DebugEventUpdate() {
-        // When called from eventHandlerUpdate, i has not been incremented yet, so it indexes the
-        // event just fired.
-        Debug.Log(i + ": event=" + events[i] + ", true=" + Time.time, this);
+        // When called from eventHandlerUpdate, updateEventIndex has not been incremented yet, so it
+        // indexes the event just fired.
+        Debug.Log(updateEventIndex + ": event=" + events[updateEventIndex] + ", true=" + Time.time, this);
     }
 
     public void DebugEventCoroutine() {
-        Debug.Log(j + ": event=" + events[j] + ", true=" + Time.time, this);
+        Debug.Log(coroutineEventIndex + ": event=" + events[coroutineEventIndex] + ", true=" + Time.time, this);
     }
 }

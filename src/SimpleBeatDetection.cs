@@ -110,10 +110,10 @@ public class SimpleBeatDetection {
       if (energyCurrent > 1.7 * energyAvg) {
         // Points at the last beat, or at 0 when the list is empty; it is only used when the list
         // is non-empty.
-        int t = beats.Count == 0 ? 0 : beats.Count - 1;
+        int lastBeatIndex = beats.Count == 0 ? 0 : beats.Count - 1;
         if (beats.Count > 0) {
-          float lastBeatTime = beats[t];
-          float lastBeatEnergy = beatEnergies[t];
+          float lastBeatTime = beats[lastBeatIndex];
+          float lastBeatEnergy = beatEnergies[lastBeatIndex];
 
           // first check if the new detected beat B is before the previously detected
           // beat A by less than kCulling seconds
@@ -125,8 +125,8 @@ public class SimpleBeatDetection {
           else if (energyCurrent - lastBeatEnergy > 10 && sampleTime - lastBeatTime < .1) {
             // this is our potential beat! Overwrite the entry for the last
             // beat (beat A)
-            beats[t] = sampleTime;
-            beatEnergies[t] = energyCurrent;
+            beats[lastBeatIndex] = sampleTime;
+            beatEnergies[lastBeatIndex] = energyCurrent;
           }
         }
         else {
